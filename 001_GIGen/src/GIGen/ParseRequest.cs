@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Xml;
+using System.Xml.Xsl;
+using System.Xml.XPath;
+
+using GIMachineGenerator;
+
+namespace GIGen
+{
+    public class ParseRequest
+    {
+        private string _folderPath = "";
+
+        public string FilePath
+        {
+            get;
+            set;
+        }
+
+        public string LanguageCode
+        {
+            get;
+            set;
+        }
+
+        public string OutputFilePath
+        {
+            get;
+            set;
+        }
+
+        public string MachineName
+        {
+            get;
+            set;
+        }
+
+        public ParseRequest()
+        {
+            string exePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+            _folderPath = exePath.Substring(0, exePath.LastIndexOf("\\") + 1);
+
+            this.FilePath = "";
+            this.LanguageCode = "javascript";
+            this.OutputFilePath = "";
+            this.MachineName = "oGIMachine";
+        }
+
+        public void ProcessRequest()
+        {            
+            string xsltPath = String.Format("{0}{1}.xslt", _folderPath, LanguageCode);
+
+            if (File.Exists(xsltPath))
+            {
+                StreamReader reader1 = new StreamReader(FilePath);
+                string gigenSource = reader1.ReadToEnd();
+                reader1.Close();
+
+                GIGenParser parser = new GIGenParser();
+                GIMachine machine = parser.ParseGIGenSource(gigenSource, MachineName);
+
+                if (machine == null)
+                {
+                    Console.WriteLine("No machine generated... please check your code.");
+                    return;
+                }
+
+                XmlDocument machineXML = new XmlDocument();
+                machineXML.XmlResolver = null;
+                string xml = machine.ToXML();
+                machineXML.LoadXml(xml);
+
+                // Load the xslt file to perform the transformation.
+                XslCompiledTransform xsltTransform = new XslCompiledTransform();
+                xsltTransform.Load(xsltPath);
+
+                // Specify the output xml file path.
+                StreamWriter writer1 = new StreamWriter(OutputFilePath);
+
+                // Set the parameters
+                XsltArgumentList paramList = new XsltArgumentList();
+                paramList.AddParam("MachineName", "", MachineName);
+
+                // Do the transformation
+                xsltTransform.Transform(machineXML, paramList, writer1);
+                writer1.Close();
+
+                // Output the generated code on the console
+                StreamReader reader2 = new StreamReader(OutputFilePath);
+                Console.WriteLine(reader2.ReadToEnd());
+                reader2.Close();
+            }
+            else
+            {
+                Console.WriteLine(String.Format("Error: No transformation XSLT found for language '{0}'",
+                    LanguageCode));
+            }
+        }
+    }
+}

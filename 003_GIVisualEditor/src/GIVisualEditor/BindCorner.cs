@@ -1,0 +1,10 @@
+namespace GIVisualEditor
+{
+    public enum BindCorner
+    {
+        Left = 0,
+        Top = 1,
+        Right = 2,
+        Bottom = 3
+    }
+}

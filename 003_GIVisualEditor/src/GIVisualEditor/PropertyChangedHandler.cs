@@ -1,0 +1,4 @@
+namespace GIVisualEditor
+{
+    public delegate void PropertyChangedHandler(Position p);
+}
