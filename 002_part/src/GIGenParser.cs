@@ -21,7 +21,7 @@ namespace GIMachineGenerator
         public GIGenParser()
         {
             string path = Assembly.GetAssembly(typeof(GIGenParser)).Location;  
-            _folderPath  = path.Substring(0, path.LastIndexOf("\\") + 1);
+            _folderPath  = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             _cgtFilePath = _folderPath + "GrammerIntelliForJs.cgt";
             Init();
         }
@@ -256,6 +256,7 @@ namespace GIMachineGenerator
                     string sSimpleString1 = (string)this.CreateObject (token.Tokens[0]);
                     GIMachine oPatternReferenceMachine1 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
                     oPatternReferenceMachine1.Name = sSimpleString1;
+                    AddPrivateMachine(oPatternReferenceMachine1);
                     return oPatternReferenceMachine1;
 
                 case (int)RuleConstants.RULE_PROGRAM: // <Program> ::= <Statements>
@@ -289,7 +290,7 @@ namespace GIMachineGenerator
                     return oPatternReferenceMachine;
 
                 case (int)RuleConstants.RULE_REGEXSTRING_STRINGLITERAL_LESSTHAN_GREATERTHAN: // <Regex string> - regular expression with its name
-                    string sRegexString = (string)this.CreateObject(token.Tokens[0]);
+                    string sRegexString = token.Tokens[0].ToString().Trim('"');
                     string sName = (string)this.CreateObject(token.Tokens[2]);
 
                     GIMachine iMachine = new GIMachine();
@@ -344,6 +345,7 @@ namespace GIMachineGenerator
                     return this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
 
                 case (int)RuleConstants.RULE_STATEMENTS: // <Statements> ::= <Statement>
+                    this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
                     return null;
 
                 case (int)RuleConstants.RULE_STATEMENTS_SEMICOLON: // <Statements> ::= <Statements> Semicolon <Statement>
@@ -366,6 +368,7 @@ namespace GIMachineGenerator
         /// <returns></returns>
         GIMachine HandleOptionalOperator(GIMachine omachine)
         {
+            omachine.IsOptional = true; // the concat operator keeps the stop state before it, and may skip it
             return omachine;
         }
 
@@ -389,6 +392,7 @@ namespace GIMachineGenerator
                 oNewConcatMachine.States.Add(eachM2State.Clone());
             }
 
+            oNewConcatMachine.IsOptional = m1.IsOptional || m2.IsOptional;
             return oNewConcatMachine;
         }
         /// <summary>
@@ -414,9 +418,14 @@ namespace GIMachineGenerator
 
             foreach (GIMachineWordState eachFinalState in oM1FinalStates)
             {
-                eachFinalState.IsAcceptable = false; //Cause you are after M2 machine
+                eachFinalState.IsAcceptable = eachFinalState.IsAcceptable && m2.IsOptional; //Cause you are after M2 machine, unless it is optional
                 eachFinalState.NextStates.AddRange(m2.States); //Concat operator =special case of TentativeMatch            
             }
+            if (m1.IsOptional) // M1 may be skipped: the match can also start at M2
+            {
+                oNewConcatMachine.States.AddRange(m2.States);
+            }
+            oNewConcatMachine.IsOptional = m1.IsOptional && m2.IsOptional;
                         
             return oNewConcatMachine; // If any of the preceding word matches fails, no match not even a prefix match
         }
@@ -474,12 +483,13 @@ namespace GIMachineGenerator
             List<GIMachineWordState> allFinalStates = new List<GIMachineWordState>();
             if (S != null &&
                 (S.NextStates == null ||
-                 S.NextStates.Count == 0)
+                 S.NextStates.Count == 0 ||
+                 S.IsAcceptable) // an optional part may follow it
                  )
             {
                 allFinalStates.Add(S);
             }
-            else if (S != null && S.NextStates != null && S.NextStates.Count > 0)
+            if (S != null && S.NextStates != null && S.NextStates.Count > 0)
             {
                 foreach (GIMachineWordState eachNextSate in S.NextStates)
                 {

@@ -23,6 +23,7 @@ namespace GIMachineGenerator
         {
             GIMachine oNewClone = new GIMachine();
             oNewClone.Name = sNewMachineName;
+            oNewClone.IsOptional = this.IsOptional;
             foreach (GIMachineWordState eachState in this.States)
             {
                 oNewClone.States.Add(eachState.Clone());
@@ -78,6 +79,15 @@ namespace GIMachineGenerator
             {
                 return _states;
             }
+        }
+
+        /// <summary>
+        /// Set by the optional operator (?): the pattern may be skipped.
+        /// </summary>
+        public bool IsOptional
+        {
+            get;
+            set;
         }
         #endregion
     }

@@ -39,7 +39,7 @@ namespace GIGen
         public ParseRequest()
         {
             string exePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            _folderPath = exePath.Substring(0, exePath.LastIndexOf("\\") + 1);
+            _folderPath = exePath.Substring(0, exePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             this.FilePath = "";
             this.LanguageCode = "javascript";
