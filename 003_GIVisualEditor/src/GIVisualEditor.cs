@@ -241,6 +241,7 @@ namespace GIVisualEditor
             {
                 Edge edge = new Edge(graph, fromState, graph.TaskBag[i]);
                 this.graph.Edges.Add(edge);
+                edge.View.GotFocus += new EventHandler(UserSelectedObject);
 
                 propertyGrid.SelectedObject = edge;
 
@@ -275,6 +276,7 @@ namespace GIVisualEditor
                 Node fromState = graph.TaskBag[i];
                 Edge edge = new Edge(graph, fromState, graph.TaskBag[i+1]);
                 this.graph.Edges.Add(edge);
+                edge.View.GotFocus += new EventHandler(UserSelectedObject);
                 propertyGrid.SelectedObject = edge;
 
                 this. splitContainer1.Panel1.Controls.Add(edge.View);
@@ -288,6 +290,7 @@ namespace GIVisualEditor
 
             string contents = this.graph.ToXML();
             System.IO.File.WriteAllText(sFilePath, contents);
+            this.graph.IsDirty = false;
         }
 
         public void GenerateTestHTML(string sOutputFilePath)

@@ -66,7 +66,6 @@ namespace GIVisualEditor
 
             this.InitializeComponent();
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-            this.SetStyle(ControlStyles.Opaque, true);
             this.SetStyle(ControlStyles.DoubleBuffer, true);
             this.BackColor = System.Drawing.Color.Transparent;
             this.Paint += new PaintEventHandler(StateConnector_Paint);

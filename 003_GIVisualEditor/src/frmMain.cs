@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace GIVisualEditor
+{
+    /// <summary>
+    /// The main window: an MDI container whose documents are machine diagrams (GIVisualEditor forms)
+    /// </summary>
+    public partial class frmMain : Form
+    {
+        /// <summary>
+        /// The folder of the editor's exe, with its trailing separator: Templates and the transforms are there
+        /// </summary>
+        public static string sThisAssemblyFolderPath =
+            Path.GetDirectoryName(typeof(frmMain).Assembly.Location) + Path.DirectorySeparatorChar;
+
+        const string FILE_FILTER = "GI machine diagrams (*.xml)|*.xml|All files (*.*)|*.*";
+
+        public frmMain()
+        {
+            InitializeComponent();
+        }
+
+        #region Documents
+
+        /// <summary>
+        /// Shows a document; its Tag holds the file it was opened from or saved to
+        /// </summary>
+        public void ShowDocument(GIVisualEditor oEditor, string sFilePath)
+        {
+            oEditor.MdiParent = this;
+            oEditor.Tag = sFilePath;
+            oEditor.Text = sFilePath == null ? "New machine" : Path.GetFileName(sFilePath);
+            oEditor.FormClosing += new FormClosingEventHandler(document_FormClosing);
+            oEditor.WindowState = FormWindowState.Maximized;
+            oEditor.Show();
+        }
+
+        /// <summary>
+        /// Saves the document to its file, asking for one when it has none or when asked to
+        /// </summary>
+        /// <returns>true if saved</returns>
+        bool SaveDocument(GIVisualEditor oEditor, bool bAskForFile)
+        {
+            if (oEditor == null)
+                return false;
+
+            string sFilePath = oEditor.Tag as string;
+            if (bAskForFile || sFilePath == null)
+            {
+                SaveFileDialog oDialog = new SaveFileDialog();
+                oDialog.Filter = FILE_FILTER;
+                if (oDialog.ShowDialog(this) != DialogResult.OK)
+                    return false;
+                sFilePath = oDialog.FileName;
+            }
+
+            oEditor.SaveToFile(sFilePath);
+            oEditor.Tag = sFilePath;
+            oEditor.Text = Path.GetFileName(sFilePath);
+            return true;
+        }
+
+        void document_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            GIVisualEditor oEditor = sender as GIVisualEditor;
+            if (oEditor.IsDirty)
+            {
+                DialogResult answer = MessageBox.Show(this, string.Format("Save the changes to {0}?", oEditor.Text),
+                    this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (answer == DialogResult.Yes)
+                    e.Cancel = !SaveDocument(oEditor, false);
+                else if (answer == DialogResult.Cancel)
+                    e.Cancel = true;
+            }
+        }
+        #endregion
+
+        #region Event Handlers
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            ShowDocument(new GIVisualEditor(), null);
+        }
+
+        private void newToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowDocument(new GIVisualEditor(), null);
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog oDialog = new OpenFileDialog();
+            oDialog.Filter = FILE_FILTER;
+            if (oDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                ShowDocument(new GIVisualEditor(oDialog.FileName), oDialog.FileName);
+            }
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveDocument(this.ActiveMdiChild as GIVisualEditor, false);
+        }
+
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveDocument(this.ActiveMdiChild as GIVisualEditor, true);
+        }
+
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+        #endregion
+    }
+}
