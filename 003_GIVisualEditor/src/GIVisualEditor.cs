@@ -116,6 +116,7 @@ namespace GIVisualEditor
             doc.XmlResolver = null;
             doc.Load(sFilePath);
             XmlNodeList stateList = doc.SelectNodes("/GIVisualMachine/Nodes/Node");
+            int iNodeOffset = targetGraph.Nodes.Count; // the file's edges index the file's own nodes
 
             //create states
             if (stateList != null && stateList.Count > 0)
@@ -149,8 +150,8 @@ namespace GIVisualEditor
                     i = 0;
                     for (; i < edgeList.Count; ++i)
                     {
-                        Node fromState = targetGraph.Nodes[int.Parse(edgeList[i].SelectSingleNode("FromNode").InnerText)];
-                        Node toState = targetGraph.Nodes[int.Parse(edgeList[i].SelectSingleNode("ToNode").InnerText)];
+                        Node fromState = targetGraph.Nodes[iNodeOffset + int.Parse(edgeList[i].SelectSingleNode("FromNode").InnerText)];
+                        Node toState = targetGraph.Nodes[iNodeOffset + int.Parse(edgeList[i].SelectSingleNode("ToNode").InnerText)];
                         Edge oEdge = new Edge(targetGraph, fromState, toState);
 
 
@@ -160,6 +161,10 @@ namespace GIVisualEditor
                         splitContainer1.Panel1.Controls.Add(oEdge.View);
                     }
 
+                }
+                if (autoArrageUI)
+                {
+                    AutoArrange(targetGraph, splitContainer1.Panel1);
                 }
             }
         }
@@ -197,6 +202,19 @@ namespace GIVisualEditor
 
             FillTemplates();
             treeViewTemplates.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeViewTemplates_NodeMouseDoubleClick);            
+            addToActiveMachineDiagramToolStripMenuItem.Click += new EventHandler(addToActiveMachineDiagramToolStripMenuItem_Click);
+            pictureBoxRefresh.Click += new EventHandler(pictureBoxRefresh_Click);
+        }
+
+        void addToActiveMachineDiagramToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            treeViewTemplates_NodeMouseDoubleClick(sender, null);
+        }
+
+        void pictureBoxRefresh_Click(object sender, EventArgs e)
+        {
+            treeViewTemplates.Nodes.Clear();
+            FillTemplates();
         }
 
         void treeViewTemplates_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -434,11 +452,43 @@ namespace GIVisualEditor
 
         private void autoArrangeViewToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            this.graph.IsDirty = true;
+            AutoArrange(this.graph, splitContainer1.Panel1);
         }
 
+        /// <summary>
+        /// Lays the states out in columns by their distance from the start states (the states that
+        /// none of them reaches start columns of their own), one under the other in each column
+        /// </summary>
         private void AutoArrange(DirectedGraph g, Panel ContainerPanel)
         {
-            
+            Dictionary<Node, int> columnOf = new Dictionary<Node, int>();
+            Queue<Node> toVisit = new Queue<Node>();
+            foreach (Node root in g.Nodes.Where(N => N.IsStartNode).Concat(g.Nodes))
+            {
+                if (columnOf.ContainsKey(root))
+                    continue;
+                columnOf[root] = 0;
+                toVisit.Enqueue(root);
+                while (toVisit.Count > 0)
+                {
+                    Node fromState = toVisit.Dequeue();
+                    foreach (Edge edge in g.Edges.Where(E => E.FromState == fromState && !columnOf.ContainsKey(E.ToState)))
+                    {
+                        columnOf[edge.ToState] = columnOf[fromState] + 1;
+                        toVisit.Enqueue(edge.ToState);
+                    }
+                }
+            }
+
+            int[] statesInColumn = new int[g.Nodes.Count];
+            foreach (Node state in g.Nodes)
+            {
+                int column = columnOf[state];
+                state.Left = ContainerPanel.AutoScrollPosition.X + 20 + column * 160;
+                state.Top = ContainerPanel.AutoScrollPosition.Y + 40 + statesInColumn[column]++ * 70;
+            }
+            g.ReDraw();
         }
     }
 }

@@ -69,6 +69,8 @@ namespace GIVisualEditor
             this.SetStyle(ControlStyles.DoubleBuffer, true);
             this.BackColor = System.Drawing.Color.Transparent;
             this.Paint += new PaintEventHandler(StateConnector_Paint);
+            this.LocationChanged += delegate { this.graph.ReDraw(); }; // the other edges draw this one again where they cover it
+            this.SizeChanged += delegate { this.graph.ReDraw(); };
         }
 
         /// <summary>
@@ -367,6 +369,18 @@ namespace GIVisualEditor
                 oPen.EndCap = LineCap.Round;
                 oPen.CustomStartCap = s;
                 e.Graphics.DrawLine(oPen, startPoint, endPoint);
+
+                // Mono paints the parent's background under a transparent control, over the edges behind it: draw them again
+                foreach (Edge other in this.graph.Edges)
+                {
+                    StateConnector view = other.View;
+                    if (view != this && view.SetControlDimension() && view.Bounds.IntersectsWith(this.Bounds))
+                    {
+                        Size offset = new Size(view.Left - this.Left, view.Top - this.Top);
+                        e.Graphics.DrawLine(oPen, view.GetCornerPosition(view.startPointCornerIndex) + offset,
+                            view.GetCornerPosition(view.endPointCornerIndex) + offset);
+                    }
+                }
             }
         }
         #endregion

@@ -31,6 +31,7 @@ namespace GIVisualEditor
             this.MouseDown += new MouseEventHandler(StateViewControl_MouseDown);
             this.MouseMove += new MouseEventHandler(StateViewControl_MouseMove);
             this.LocationChanged += new EventHandler(StateViewControl_LocationChanged);
+            this.ParentChanged += delegate { this.BringToFront(); }; // the states stand over the edges
         }
 
         private String Caption
