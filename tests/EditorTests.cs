@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -171,6 +173,55 @@ namespace GI.Tests
             int left = states[0].Left, top = states[0].Top;
             Assert.Equal(new[] { 0, 1, 2, 3, 1, 0 }, states.Select(s => (s.Left - left) / 160));
             Assert.Equal(new[] { 0, 0, 0, 0, 1, 1 }, states.Select(s => (s.Top - top) / 70));
+        }
+
+        [Fact]
+        public void GeneratesTheMachinesJavaScriptWithTheChosenTransform()
+        {
+            string code = Path.GetTempFileName();
+            Editor opened = new Editor(TemplatePath("Greeting.xml"));
+            Timer dismiss = new Timer();
+            dismiss.Tick += delegate
+            {
+                Application.OpenForms.Cast<Form>().Where(f => f.Text == "" && f != main).ToList().ForEach(f => f.Close());
+            };
+            dismiss.Start();
+
+            opened.TransformToCode(frmMain.sThisAssemblyFolderPath + "JavaScript.xslt", code);
+
+            dismiss.Dispose();
+            string js = File.ReadAllText(code);
+            Assert.StartsWith("var oGIMachine = (function () {", js);
+            Assert.Contains("{ Name: \"whom\", Pattern: \"[A-Za-z]+\", IsAcceptable: true, IsLiteral: false, IsCaseSensitive: false, NextStates: [] }", js);
+            Assert.Contains("    states[0].NextStates.push(states[2]);\n    states[1].NextStates.push(states[2]);\n", js);
+            Assert.Contains("return { Name: \"oGIMachine\", States: [states[0], states[1]] };", js);
+        }
+
+        [Fact]
+        public void GeneratesATestPageAndAPictureOfTheDiagram()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            Editor opened = new Editor(TemplatePath("Order.xml"));
+            main.ShowDocument(opened, TemplatePath("Order.xml"));
+
+            try
+            {
+                opened.GenerateTestHTML(Path.Combine(folder, "order.htm"));
+            }
+            catch (Win32Exception)
+            {
+                // no program here opens the page: it is written all the same
+            }
+
+            string page = File.ReadAllText(Path.Combine(folder, "order.htm"));
+            Assert.Contains("var oGIMachine = (function () {", page);
+            Assert.Contains("<img src=\"order.jpg\"", page);
+            using (Bitmap picture = new Bitmap(Path.Combine(folder, "order.jpg")))
+            {
+                Color startState = picture.GetPixel(30, 50); // inside "buy", the green start state at 20,40
+                Assert.True(startState.G > startState.R + 50, startState.ToString());
+            }
         }
     }
 }

@@ -313,7 +313,7 @@ namespace GIVisualEditor
 
         public void GenerateTestHTML(string sOutputFilePath)
         {
-            int iPosLastSlash = sOutputFilePath.LastIndexOf("\\");
+            int iPosLastSlash = sOutputFilePath.LastIndexOf(Path.DirectorySeparatorChar);
 
             int iPosDot = sOutputFilePath.LastIndexOf(".");
            
@@ -327,8 +327,8 @@ namespace GIVisualEditor
 
 
 			//resolve relative paths
-			string sAppPath = frmMain.sThisAssemblyFolderPath.Substring(0, frmMain.sThisAssemblyFolderPath.LastIndexOf("\\"));
-            sAppPath = sAppPath.Substring(0, sAppPath.LastIndexOf("\\")+1);
+			string sAppPath = frmMain.sThisAssemblyFolderPath.Substring(0, frmMain.sThisAssemblyFolderPath.LastIndexOf(Path.DirectorySeparatorChar));
+            sAppPath = sAppPath.Substring(0, sAppPath.LastIndexOf(Path.DirectorySeparatorChar)+1);
 			
 			
             sHTMLTemplate = sHTMLTemplate.Replace("%%GI_FOLDER_PATH%%", sAppPath.Replace("\\", "/"));
@@ -339,6 +339,17 @@ namespace GIVisualEditor
 
 
             this.splitContainer1.Panel1.DrawToBitmap(image, new Rectangle(0, 0, this.splitContainer1.Panel1.Width, this.splitContainer1.Panel1.Height));
+            // Mono's DrawToBitmap leaves the child controls out: draw the edges and the states, the front ones last
+            using (Graphics oImageGraphics = Graphics.FromImage(image))
+            {
+                for (int iChild = this.splitContainer1.Panel1.Controls.Count - 1; iChild >= 0; iChild--)
+                {
+                    Control oChild = this.splitContainer1.Panel1.Controls[iChild];
+                    Bitmap oChildImage = new Bitmap(oChild.Width, oChild.Height);
+                    oChild.DrawToBitmap(oChildImage, new Rectangle(0, 0, oChild.Width, oChild.Height));
+                    oImageGraphics.DrawImage(oChildImage, oChild.Left, oChild.Top);
+                }
+            }
             string sImageFilePath = string.Format("{0}{1}.jpg",sOutputFolderPath, sOutputFileName);
             image.Save(sImageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
 

@@ -34,6 +34,8 @@ namespace GIVisualEditor
             this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.generateCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.generateTestHTMLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
@@ -55,6 +57,8 @@ namespace GIVisualEditor
             this.openToolStripMenuItem,
             this.saveToolStripMenuItem,
             this.saveAsToolStripMenuItem,
+            this.generateCodeToolStripMenuItem,
+            this.generateTestHTMLToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Size = new System.Drawing.Size(37, 20);
@@ -91,6 +95,20 @@ namespace GIVisualEditor
             this.saveAsToolStripMenuItem.Text = "Save As...";
             this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.saveAsToolStripMenuItem_Click);
             // 
+            // generateCodeToolStripMenuItem
+            // 
+            this.generateCodeToolStripMenuItem.Name = "generateCodeToolStripMenuItem";
+            this.generateCodeToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
+            this.generateCodeToolStripMenuItem.Text = "Generate Code...";
+            this.generateCodeToolStripMenuItem.Click += new System.EventHandler(this.generateCodeToolStripMenuItem_Click);
+            // 
+            // generateTestHTMLToolStripMenuItem
+            // 
+            this.generateTestHTMLToolStripMenuItem.Name = "generateTestHTMLToolStripMenuItem";
+            this.generateTestHTMLToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
+            this.generateTestHTMLToolStripMenuItem.Text = "Generate Test HTML...";
+            this.generateTestHTMLToolStripMenuItem.Click += new System.EventHandler(this.generateTestHTMLToolStripMenuItem_Click);
+            // 
             // exitToolStripMenuItem
             // 
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
@@ -124,6 +142,8 @@ namespace GIVisualEditor
         private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem generateCodeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem generateTestHTMLToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
     }
 }

@@ -109,6 +109,40 @@ namespace GIVisualEditor
             SaveDocument(this.ActiveMdiChild as GIVisualEditor, true);
         }
 
+        private void generateCodeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GIVisualEditor oEditor = this.ActiveMdiChild as GIVisualEditor;
+            if (oEditor == null)
+                return;
+
+            OpenFileDialog oXsltDialog = new OpenFileDialog();
+            oXsltDialog.Title = "Choose the transformation";
+            oXsltDialog.Filter = "XSLT (*.xslt)|*.xslt";
+            oXsltDialog.InitialDirectory = sThisAssemblyFolderPath;
+            oXsltDialog.FileName = "JavaScript.xslt";
+            if (oXsltDialog.ShowDialog(this) != DialogResult.OK)
+                return;
+
+            SaveFileDialog oCodeDialog = new SaveFileDialog();
+            oCodeDialog.Title = "Generate the code to";
+            oCodeDialog.Filter = "JavaScript (*.js)|*.js|All files (*.*)|*.*";
+            if (oCodeDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                oEditor.TransformToCode(oXsltDialog.FileName, oCodeDialog.FileName);
+            }
+        }
+
+        private void generateTestHTMLToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GIVisualEditor oEditor = this.ActiveMdiChild as GIVisualEditor;
+            SaveFileDialog oDialog = new SaveFileDialog();
+            oDialog.Filter = "HTML page (*.htm)|*.htm";
+            if (oEditor != null && oDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                oEditor.GenerateTestHTML(oDialog.FileName);
+            }
+        }
+
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Close();
