@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using GIVisualEditor;
+using GIVisualEditor.Updater;
 using Xunit;
 using Editor = GIVisualEditor.GIVisualEditor;
 
@@ -23,6 +24,7 @@ namespace GI.Tests
 
         public EditorTests()
         {
+            SelfUpdateManager.SoftwareUpdateScriptProviderUrl = "http://127.0.0.1:9/"; // the day's upgrade check finds no server
             main.Show();
             editor = (Editor)main.MdiChildren[0];
         }

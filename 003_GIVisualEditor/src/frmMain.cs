@@ -1,6 +1,9 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Windows.Forms;
+using GIVisualEditor.Properties;
+using GIVisualEditor.Updater;
 
 namespace GIVisualEditor
 {
@@ -82,6 +85,17 @@ namespace GIVisualEditor
         private void frmMain_Load(object sender, EventArgs e)
         {
             ShowDocument(new GIVisualEditor(), null);
+
+            // Once a day: asks the update server for a newer version, and tells of it (UpgradeUI)
+            if (Settings.Default.LastCheckedForUpgrade < DateTime.Today)
+            {
+                string sUpdateServerUrl = ConfigurationManager.AppSettings["SoftwareUpdateScriptProviderUrl"];
+                if (sUpdateServerUrl != null)
+                    SelfUpdateManager.SoftwareUpdateScriptProviderUrl = sUpdateServerUrl;
+                SelfUpdateManager.CheckAndUpgrade();
+                Settings.Default.LastCheckedForUpgrade = DateTime.Today;
+                Settings.Default.Save();
+            }
         }
 
         private void newToolStripMenuItem_Click(object sender, EventArgs e)

@@ -14,7 +14,7 @@ namespace GIVisualEditor.TaskModel
         {
             oSpecialVariableMap = new Dictionary<string, string>();
             string sLocation=System.Reflection.Assembly.GetAssembly(typeof(ExecuteProcessTask)).Location;
-            sLocation=sLocation.Substring(0,sLocation.LastIndexOf("\\")+1);
+            sLocation=sLocation.Substring(0,sLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
             oSpecialVariableMap.Add("$GIFolder", sLocation);
             oSpecialVariableMap.Add("$ApplicationData", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
             oSpecialVariableMap.Add("$CommonApplicationData", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
@@ -43,7 +43,7 @@ namespace GIVisualEditor.TaskModel
 
         public static string ResolveFolderOrFilePath(string sPath)
         {
-            Regex rx = new Regex(@"\$(?<varName>[^\\]+)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Singleline);
+            Regex rx = new Regex(@"\$(?<varName>[^\\/]+)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Singleline);
             string sResult = sPath;
             MatchCollection mc = rx.Matches(sPath);
             if (mc != null && mc.Count > 0)

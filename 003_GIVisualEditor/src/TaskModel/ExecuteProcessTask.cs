@@ -17,8 +17,7 @@ namespace GIVisualEditor.TaskModel
                 if (File.Exists(filePath))
                 {
                     Process p = new Process();
-                    p.StartInfo.FileName = "notepad.exe";
-                    p.StartInfo.Arguments = "ProcessStart.cs";
+                    p.StartInfo.FileName = filePath;
                     p.Start();
 
                     if (oContext["wait"] != null)
