@@ -345,9 +345,11 @@ namespace GIVisualEditor
                 for (int iChild = this.splitContainer1.Panel1.Controls.Count - 1; iChild >= 0; iChild--)
                 {
                     Control oChild = this.splitContainer1.Panel1.Controls[iChild];
-                    Bitmap oChildImage = new Bitmap(oChild.Width, oChild.Height);
-                    oChild.DrawToBitmap(oChildImage, new Rectangle(0, 0, oChild.Width, oChild.Height));
-                    oImageGraphics.DrawImage(oChildImage, oChild.Left, oChild.Top);
+                    using (Bitmap oChildImage = new Bitmap(oChild.Width, oChild.Height))
+                    {
+                        oChild.DrawToBitmap(oChildImage, new Rectangle(0, 0, oChild.Width, oChild.Height));
+                        oImageGraphics.DrawImage(oChildImage, oChild.Left, oChild.Top);
+                    }
                 }
             }
             string sImageFilePath = string.Format("{0}{1}.jpg",sOutputFolderPath, sOutputFileName);
