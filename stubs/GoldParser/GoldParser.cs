@@ -170,6 +170,7 @@ namespace com.calitha.goldparser
         const int ACCEPT = int.MaxValue;
         Symbol[] _symbols;
         Rule[] _rules;
+        Symbol _eof;
         // Per state and symbol id: a shift or goto (the state, >= 0), a reduce (-1 - rule) or ACCEPT.
         List<Dictionary<int, int>> _table = new List<Dictionary<int, int>>();
 
@@ -177,6 +178,7 @@ namespace com.calitha.goldparser
         {
             _symbols = symbols;
             _rules = rules;
+            _eof = _symbols.First(s => s.Name == "(EOF)");
             BuildTable();
         }
 
@@ -238,7 +240,7 @@ namespace com.calitha.goldparser
             {
                 if (position >= input.Length)
                 {
-                    return new TerminalToken(_symbols.First(s => s.Name == "(EOF)"), "");
+                    return new TerminalToken(_eof, "");
                 }
                 Symbol best = null;
                 int length = 0;
@@ -305,7 +307,7 @@ namespace com.calitha.goldparser
             bool[] nullable = new bool[_symbols.Length];
             HashSet<int>[] first = _symbols.Select(s => s.IsTerminal ? new HashSet<int> { s.Id } : new HashSet<int>()).ToArray();
             HashSet<int>[] follow = _symbols.Select(s => new HashSet<int>()).ToArray();
-            follow[_rules[0].Head.Id].Add(_symbols.First(s => s.Name == "(EOF)").Id);
+            follow[_rules[0].Head.Id].Add(_eof.Id);
             bool changed = true;
             while (changed)
             {
@@ -354,7 +356,6 @@ namespace com.calitha.goldparser
         void BuildTable()
         {
             HashSet<int>[] follow = FollowSets();
-            int eof = _symbols.First(s => s.Name == "(EOF)").Id;
             List<SortedSet<int>> states = new List<SortedSet<int>>();
             Dictionary<string, int> stateIds = new Dictionary<string, int>();
 
@@ -389,7 +390,7 @@ namespace com.calitha.goldparser
                     }
                     else if (item / WIDTH == _rules.Length)
                     {
-                        _table[state][eof] = ACCEPT;
+                        _table[state][_eof.Id] = ACCEPT;
                     }
                     else
                     {
