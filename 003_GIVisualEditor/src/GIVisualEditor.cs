@@ -501,7 +501,6 @@ namespace GIVisualEditor
                 state.Left = ContainerPanel.AutoScrollPosition.X + 20 + column * 160;
                 state.Top = ContainerPanel.AutoScrollPosition.Y + 40 + statesInColumn[column]++ * 70;
             }
-            g.ReDraw();
         }
     }
 }
