@@ -113,6 +113,32 @@ namespace GI.Tests
             Assert.Empty(Graph.Edges);
         }
 
+        /// <summary>
+        /// Presses a key in the document in front, as the message loop hands it to the form
+        /// </summary>
+        void PressKey(Keys key)
+        {
+            Message keyDown = Message.Create(main.ActiveMdiChild.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+            main.ActiveMdiChild.PreProcessMessage(ref keyDown);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void OnlyTheDocumentInFrontTakesTheActionsShortcuts()
+        {
+            Editor second = new Editor();
+            main.ShowDocument(second, null); // as File > New does
+
+            PressKey(Keys.Insert);
+            Assert.Single(((DirectedGraph)typeof(Editor).GetField("graph", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second)).Nodes);
+            Assert.Empty(Graph.Nodes);
+
+            second.SaveToFile(Path.GetTempFileName());
+            second.Close();
+            PressKey(Keys.Insert);
+            Assert.Single(Graph.Nodes);
+        }
+
         [Fact]
         public void DraggingAStateMovesItAndItsEdgeFollows()
         {

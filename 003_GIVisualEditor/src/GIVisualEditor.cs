@@ -459,6 +459,7 @@ namespace GIVisualEditor
                     {
                     }
                 }
+                graph.ReDraw(); // the remaining edges draw again where they drew the removed ones
             }
           
         }

@@ -127,6 +127,7 @@ namespace GIVisualEditor
             this.Name = "frmMain";
             this.Text = "GI Visual Editor";
             this.Load += new System.EventHandler(this.frmMain_Load);
+            this.MdiChildActivate += new System.EventHandler(this.frmMain_MdiChildActivate);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.ResumeLayout(false);

@@ -157,6 +157,17 @@ namespace GIVisualEditor
             }
         }
 
+        private void frmMain_MdiChildActivate(object sender, EventArgs e)
+        {
+            // Mono offers a shortcut key to every document's Actions items, the first document's first:
+            // only the document in front keeps its Actions drop-down enabled
+            foreach (Form oDocument in this.MdiChildren)
+            {
+                ToolStripMenuItem oActions = (ToolStripMenuItem)oDocument.MainMenuStrip.Items["actionsToolStripMenuItem"];
+                oActions.DropDown.Enabled = oDocument == this.ActiveMdiChild;
+            }
+        }
+
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Close();
