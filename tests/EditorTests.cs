@@ -51,9 +51,14 @@ namespace GI.Tests
             Application.DoEvents();
         }
 
+        static DirectedGraph GraphOf(Editor document)
+        {
+            return (DirectedGraph)typeof(Editor).GetField("graph", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(document);
+        }
+
         DirectedGraph Graph
         {
-            get { return (DirectedGraph)typeof(Editor).GetField("graph", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor); }
+            get { return GraphOf(editor); }
         }
 
         List<Node> AddStates(int count)
@@ -130,7 +135,7 @@ namespace GI.Tests
             main.ShowDocument(second, null); // as File > New does
 
             PressKey(Keys.Insert);
-            Assert.Single(((DirectedGraph)typeof(Editor).GetField("graph", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second)).Nodes);
+            Assert.Single(GraphOf(second).Nodes);
             Assert.Empty(Graph.Nodes);
 
             second.SaveToFile(Path.GetTempFileName());
