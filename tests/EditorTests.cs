@@ -119,12 +119,14 @@ namespace GI.Tests
         }
 
         /// <summary>
-        /// Presses a key in the document in front, as the message loop hands it to the form
+        /// Presses a key, as the message loop hands it to the control that has the focus
         /// </summary>
         void PressKey(Keys key)
         {
-            Message keyDown = Message.Create(main.ActiveMdiChild.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
-            main.ActiveMdiChild.PreProcessMessage(ref keyDown);
+            IntPtr focus = (IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+                .GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
+            Message keyDown = Message.Create(focus, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+            Control.FromHandle(focus).PreProcessMessage(ref keyDown);
             Application.DoEvents();
         }
 
@@ -142,6 +144,17 @@ namespace GI.Tests
             second.Close();
             PressKey(Keys.Insert);
             Assert.Single(Graph.Nodes);
+        }
+
+        [Fact]
+        public void AfterAStateIsDeletedTheShortcutsStillReachTheDocument()
+        {
+            AddStates(2)[1].View.Focus();
+
+            PressKey(Keys.Delete);
+            PressKey(Keys.Insert);
+
+            Assert.Equal(2, Graph.Nodes.Count);
         }
 
         [Fact]

@@ -438,6 +438,7 @@ namespace GIVisualEditor
                             graph.Edges.RemoveAll(E => (object)E.FromState == (object)selectedState || (object)E.ToState == (object)selectedState);
                             graph.Nodes.Remove(selectedState);
                             propertyGrid.SelectedObject = null;
+                            splitContainer1.Focus();
                         }
                     }
                     catch (Exception)
