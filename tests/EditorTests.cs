@@ -180,6 +180,21 @@ namespace GI.Tests
         }
 
         [Fact]
+        public void APositionTellsOfEveryMoveAndResize()
+        {
+            Position position = new Position();
+            int notices = 0;
+            position.PositionChanged += delegate { notices++; };
+
+            position.Left = 10;
+            position.Top = 20;
+            position.Width = 30;
+            position.Height = 40;
+
+            Assert.Equal(4, notices);
+        }
+
+        [Fact]
         public void OpenThenSaveGivesBackTheSameFile()
         {
             string saved = Path.GetTempFileName();

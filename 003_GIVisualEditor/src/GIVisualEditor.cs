@@ -17,7 +17,7 @@ namespace GIVisualEditor
     public partial class GIVisualEditor : Form
     {
         DirectedGraph graph;
-        public static Dictionary<string, int> fileIconTable = new Dictionary<string, int>();
+        public Dictionary<string, int> fileIconTable = new Dictionary<string, int>();
 
         public GIVisualEditor()
         {
@@ -354,6 +354,7 @@ namespace GIVisualEditor
             }
             string sImageFilePath = string.Format("{0}{1}.jpg",sOutputFolderPath, sOutputFileName);
             image.Save(sImageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+            image.Dispose();
 
             sHTMLTemplate = sHTMLTemplate.Replace("%%GRAMMAR_IMAGE_PATH%%", sOutputFileName + ".jpg");
             System.IO.File.WriteAllText(sOutputFilePath , sHTMLTemplate);
@@ -397,6 +398,7 @@ namespace GIVisualEditor
                 {
 
                     MessageBox.Show("Error while transforming grammar to code.\n" + exc.Message);
+                    return;
                 }
                 finally
 

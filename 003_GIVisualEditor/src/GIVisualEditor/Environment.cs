@@ -51,7 +51,8 @@ namespace GIVisualEditor.TaskModel
                     if (mc[i].Groups["varName"] != null)
                     {
                         string sVarName = "$" + mc[i].Groups["varName"].Value;
-                        sResult = sResult.Replace(sVarName, oSpecialVariableMap[sVarName]);
+                        if (oSpecialVariableMap.ContainsKey(sVarName))
+                            sResult = sResult.Replace(sVarName, oSpecialVariableMap[sVarName]);
                     }
 
             return sResult;

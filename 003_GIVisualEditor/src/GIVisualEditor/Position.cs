@@ -32,7 +32,7 @@ namespace GIVisualEditor
         public int Width
         {
             get { return width; }
-            set { width = value; }
+            set { width = value; BroadCast(); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace GIVisualEditor
         public int Top
         {
             get { return y; }
-            set { y = value; }
+            set { y = value; BroadCast(); }
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace GIVisualEditor
         public int Left 
         {
             get { return x; }
-            set { x = value; }
+            set { x = value; BroadCast(); }
         }
 
         /// <summary>

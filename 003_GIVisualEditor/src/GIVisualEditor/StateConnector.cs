@@ -381,6 +381,8 @@ namespace GIVisualEditor
                             view.GetCornerPosition(view.endPointCornerIndex) + offset);
                     }
                 }
+                oPen.Dispose();
+                s.Dispose();
             }
         }
         #endregion

@@ -27,6 +27,7 @@ namespace GIVisualEditor.TaskModel
                             p.WaitForExit();
                         }
                     }
+                    p.Dispose();
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace GIVisualEditor.Updater
     public class SelfUpdateManager
     {
         public static String SoftwareUpdateScriptProviderUrl = 
-            "http://updates.example/GIupdate/default.aspx";
+            "https://updates.example/GIupdate/default.aspx";
 
         public static String GetUpdateActionScript()
         {
@@ -21,15 +21,19 @@ namespace GIVisualEditor.Updater
             String url = String.Format("{0}?a={1}&v={2}&os={3}",
                    SoftwareUpdateScriptProviderUrl, appId, version, OSVersion);
 
+            // The answer tells what to download: it is taken over HTTPS, or from this machine only
+            Uri oUrl = new Uri(url);
+            if (oUrl.Scheme != Uri.UriSchemeHttps && !oUrl.IsLoopback)
+                throw new WebException("The update server is asked over HTTPS only: " + SoftwareUpdateScriptProviderUrl);
 
             WebRequest myRequest = WebRequest.Create(url);
             myRequest.Method = "GET";
             myRequest.Timeout = 120000;
-            System.IO.Stream s = myRequest.GetResponse().GetResponseStream();
-            System.IO.StreamReader sr =  new System.IO.StreamReader(s);
-            String result = sr.ReadToEnd();
-            sr.Close();
-            return result;
+            using (WebResponse myResponse = myRequest.GetResponse())
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(myResponse.GetResponseStream()))
+            {
+                return sr.ReadToEnd();
+            }
         }
 
 
