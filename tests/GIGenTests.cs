@@ -79,6 +79,10 @@ namespace GI.Tests
             Assert.Equal("Parse error caused by token: 'hello'", error("&a hello"));
             Assert.StartsWith("Error: Missing pattern named 'later'", error("&a = $later<c>;\nlater = x"));
             Assert.Equal("Error: Duplicate pattern named 'a'", error("a = x;\na = y"));
+
+            GIGenParser parser = new GIGenParser(); // a failed parse leaves nothing behind for the next one
+            Assert.Throws<Exception>(() => parser.ParseGIGenSource("&a = x;\n&a = y", "m"));
+            Assert.Equal("x!", Show(parser.ParseGIGenSource("&a = x", "m").States.ToArray()));
         }
 
         [Fact]

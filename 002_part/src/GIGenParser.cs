@@ -84,6 +84,9 @@ namespace GIMachineGenerator
              *      Returns the Grammer Machine holding the states of all public patterns,
              *      named after machineName
              */
+            // A parse that failed left its patterns in the tables: each parse starts with none
+            this._publicMachineTable.Clear();
+            this._privateMachineTable.Clear();
             NonterminalToken rootToken = parser.Parse(patternSouceCode);
             if (rootToken != null)
             {
