@@ -83,8 +83,14 @@ namespace GIGen
                 paramList.AddParam("MachineName", "", MachineName);
 
                 // Do the transformation
-                xsltTransform.Transform(machineXML, paramList, writer1);
-                writer1.Close();
+                try
+                {
+                    xsltTransform.Transform(machineXML, paramList, writer1);
+                }
+                finally
+                {
+                    writer1.Close();
+                }
 
                 // Output the generated code on the console
                 StreamReader reader2 = new StreamReader(OutputFilePath);

@@ -28,7 +28,7 @@ namespace GIGen
                             break;
                     }
                     i += 2;
-                } while (i < args.Length);
+                } while (i + 1 < args.Length); // a last flag with no value after it is left out
 
                 request.ProcessRequest();
             }
