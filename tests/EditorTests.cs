@@ -116,6 +116,7 @@ namespace GI.Tests
             Click("Delete Selected Item");
             Assert.Equal(new[] { "State0", "State2" }, states.Select(s => s.Pattern));
             Assert.Empty(Graph.Edges);
+            Assert.True(editor.IsDirty);
         }
 
         /// <summary>
@@ -155,6 +156,26 @@ namespace GI.Tests
             PressKey(Keys.Insert);
 
             Assert.Equal(2, Graph.Nodes.Count);
+        }
+
+        [Fact]
+        public void AClickedStateIsEditedInThePropertyGrid()
+        {
+            List<Node> states = AddStates(2);
+            Saved();
+            states[1].View.Focus();
+            Application.DoEvents();
+
+            // the value typed into the grid's Pattern row, as the grid hands it on
+            PropertyGrid grid = All(editor).OfType<PropertyGrid>().First();
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            GridItem pattern = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Pattern");
+            pattern.GetType().GetMethod("SetValue").Invoke(pattern, new object[] { "apples", null });
+
+            Assert.Equal("apples", states[1].Pattern);
+            Assert.True(editor.IsDirty);
         }
 
         [Fact]
@@ -210,10 +231,12 @@ namespace GI.Tests
         public void AddsATemplateToTheDiagramJoinedAsInItsFileAndArranged()
         {
             AddStates(2);
+            Saved();
             TreeView templates = All(editor).OfType<TreeView>().First();
             templates.SelectedNode = templates.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Greeting.xml");
 
             templates.ContextMenuStrip.Items[0].PerformClick();
+            Assert.True(editor.IsDirty);
 
             string[] saved = Saved();
             Assert.Equal(new[] { "2>4", "3>4" }, saved.Where(s => s.Contains(">")));

@@ -204,6 +204,12 @@ namespace GIVisualEditor
             treeViewTemplates.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeViewTemplates_NodeMouseDoubleClick);            
             addToActiveMachineDiagramToolStripMenuItem.Click += new EventHandler(addToActiveMachineDiagramToolStripMenuItem_Click);
             pictureBoxRefresh.Click += new EventHandler(pictureBoxRefresh_Click);
+            propertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler(propertyGrid_PropertyValueChanged);
+        }
+
+        void propertyGrid_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
+        {
+            this.graph.IsDirty = true;
         }
 
         void addToActiveMachineDiagramToolStripMenuItem_Click(object sender, EventArgs e)
@@ -222,6 +228,7 @@ namespace GIVisualEditor
              if (treeViewTemplates.SelectedNode != null && treeViewTemplates.SelectedNode.Tag != null)
             {
                 ImportGraph(treeViewTemplates.SelectedNode.Tag.ToString(), ref graph, true);
+                this.graph.IsDirty = true;
             }
         }
 
@@ -462,6 +469,7 @@ namespace GIVisualEditor
                     {
                     }
                 }
+                this.graph.IsDirty = true;
                 graph.ReDraw(); // the remaining edges draw again where they drew the removed ones
             }
           
