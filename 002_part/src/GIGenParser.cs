@@ -90,25 +90,25 @@ namespace GIMachineGenerator
             NonterminalToken rootToken = parser.Parse(patternSouceCode);
             if (rootToken != null)
             {
-               GIMachine oXmlPattern = (GIMachine)CreateObject(rootToken);
+               CreateObject(rootToken);
             }
 
-            GIMachine emptyMachine = new GIMachine();
+            GIMachine oGrammerMachine = new GIMachine();
             foreach (KeyValuePair<string, GIMachine> eachMachine in this._publicMachineTable)
             {
                 //Just ignore the name;
                 GIMachine toProcess = eachMachine.Value;
                 if (toProcess != null && toProcess.States != null && toProcess.States.Count > 0)
                 {
-                    emptyMachine.States.AddRange(toProcess.States);
+                    oGrammerMachine.States.AddRange(toProcess.States);
                 }
             }
 
-            emptyMachine.Name = machineName;
+            oGrammerMachine.Name = machineName;
             this._publicMachineTable.Clear();
             this._privateMachineTable.Clear();
 
-            return emptyMachine;
+            return oGrammerMachine;
         }
 
         #endregion
@@ -217,25 +217,24 @@ namespace GIMachineGenerator
                     return this.CreateObjectFromNonterminal(token.Tokens[1] as NonterminalToken);
                 
                 case (int)RuleConstants.RULE_PATTERN_OPTIONALOPERATOR: // <Pattern> ::= <Pattern> OptionalOperator
-                    GIMachine m1 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
-                    return this.HandleOptionalOperator(m1);
+                    GIMachine oOptionalMachine = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
+                    return this.HandleOptionalOperator(oOptionalMachine);
                 
                 case (int)RuleConstants.RULE_PATTERN_OROPERATOR: // <Pattern> ::= <Pattern> OrOperator <Pattern2>
-                    GIMachine m3 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
-                    GIMachine m4 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
-                    return this.HandleOrOperator(m3, m4);
+                    GIMachine oFirstChoice = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
+                    GIMachine oSecondChoice = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
+                    return this.HandleOrOperator(oFirstChoice, oSecondChoice);
                 
                 case (int)RuleConstants.RULE_PATTERN2: // <Pattern> ::= <Pattern3> - chains to pattern operations, so that also the other patterns can process the concat operator.
-                    GIMachine m5 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
-                    return  m5;
+                    return this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
 
                 case (int)RuleConstants.RULE_PATTERN3: //<Pattern3> ::= <Pattern4> - chains to the pattern
                     return this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
                 
                 case (int)RuleConstants.RULE_PATTERN4: // <Pattern4> ::= <Pattern4> <Pattern>
-                    GIMachine m6 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
-                    GIMachine m7 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[1] as NonterminalToken);
-                    return this.ConcatOperator(m6, m7);
+                    GIMachine oFirstPart = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
+                    GIMachine oSecondPart = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[1] as NonterminalToken);
+                    return this.ConcatOperator(oFirstPart, oSecondPart);
 
                 case (int)RuleConstants.RULE_WORD_IDENTIFIER: //<Word> ::= Identifier
                     return token.Tokens[0].ToString();
@@ -256,11 +255,11 @@ namespace GIMachineGenerator
                     return this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
 
                 case (int)RuleConstants.RULE_PRIVATESTATEMENT_EQUALTO:
-                    string sSimpleString1 = (string)this.CreateObject (token.Tokens[0]);
-                    GIMachine oPatternReferenceMachine1 = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
-                    oPatternReferenceMachine1.Name = sSimpleString1;
-                    AddPrivateMachine(oPatternReferenceMachine1);
-                    return oPatternReferenceMachine1;
+                    string sPrivatePatternName = (string)this.CreateObject (token.Tokens[0]);
+                    GIMachine oPrivatePatternMachine = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
+                    oPrivatePatternMachine.Name = sPrivatePatternName;
+                    AddPrivateMachine(oPrivatePatternMachine);
+                    return oPrivatePatternMachine;
 
                 case (int)RuleConstants.RULE_PROGRAM: // <Program> ::= <Statements>
                     if (token != null && token.Tokens != null && token.Tokens.Length == 1)
@@ -285,61 +284,61 @@ namespace GIMachineGenerator
                     return this.CreateObjectFromNonterminal(token.Tokens[1] as NonterminalToken);
 
                 case (int)RuleConstants.RULE_PUBLICSTATEMENT_PUBLICOPERATOR_EQUALTO: // <PublicStatement> - named public pattern reference
-                    string sSimpleString = (string)CreateObjectFromNonterminal (token.Tokens[1] as NonterminalToken);
-                    GIMachine oPatternReferenceMachine = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[3] as NonterminalToken);
-                    oPatternReferenceMachine.Name = sSimpleString;
-                    AddPublicMachine(oPatternReferenceMachine);
+                    string sPublicPatternName = (string)CreateObjectFromNonterminal (token.Tokens[1] as NonterminalToken);
+                    GIMachine oPublicPatternMachine = (GIMachine)this.CreateObjectFromNonterminal(token.Tokens[3] as NonterminalToken);
+                    oPublicPatternMachine.Name = sPublicPatternName;
+                    AddPublicMachine(oPublicPatternMachine);
 
-                    return oPatternReferenceMachine;
+                    return oPublicPatternMachine;
 
                 case (int)RuleConstants.RULE_REGEXSTRING_STRINGLITERAL_LESSTHAN_GREATERTHAN: // <Regex string> - regular expression with its name
                     string sRegexString = token.Tokens[0].ToString().Trim('"');
                     string sName = (string)this.CreateObject(token.Tokens[2]);
 
-                    GIMachine iMachine = new GIMachine();
-                    iMachine.Name = sName;
-                    GIMachineWordState eachWordState = new GIMachineWordState();
-                    eachWordState.Name = sName;
-                    eachWordState.IsLiteral = false;
-                    eachWordState.Pattern = sRegexString;
-                    eachWordState.IsAcceptable = true;
-                    iMachine.States.Add(eachWordState);
+                    GIMachine oRegexMachine = new GIMachine();
+                    oRegexMachine.Name = sName;
+                    GIMachineWordState oRegexState = new GIMachineWordState();
+                    oRegexState.Name = sName;
+                    oRegexState.IsLiteral = false;
+                    oRegexState.Pattern = sRegexString;
+                    oRegexState.IsAcceptable = true;
+                    oRegexMachine.States.Add(oRegexState);
 
-                    return iMachine;
+                    return oRegexMachine;
 
                 case (int)RuleConstants.RULE_SIMPLEASSIGNMENT_EQUALTO: // <Simple assignment> ::= <Pattern name> EqualTo <Simple assignment pattern>
                     string sPatternName = (string)this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
                     string sPatternString = (string)this.CreateObjectFromNonterminal(token.Tokens[2] as NonterminalToken);
 
-                    GIMachine oMachine1 = new GIMachine();
-                    oMachine1.Name = sPatternName;
-                    GIMachineWordState eachState2 = new GIMachineWordState();
-                    eachState2.Pattern = sPatternString;
-                    eachState2.Name = sPatternName;
-                    eachState2.IsLiteral = false;
-                    eachState2.IsAcceptable = true;                    
-                    oMachine1.States.Add(eachState2);
+                    GIMachine oNamedRegexMachine = new GIMachine();
+                    oNamedRegexMachine.Name = sPatternName;
+                    GIMachineWordState oNamedRegexState = new GIMachineWordState();
+                    oNamedRegexState.Pattern = sPatternString;
+                    oNamedRegexState.Name = sPatternName;
+                    oNamedRegexState.IsLiteral = false;
+                    oNamedRegexState.IsAcceptable = true;                    
+                    oNamedRegexMachine.States.Add(oNamedRegexState);
                     
-                    ParseFlowContext oPublicPattern = (ParseFlowContext)token.UserObject;
+                    ParseFlowContext oStatementCtx = (ParseFlowContext)token.UserObject;
                     
-                    //just to be safe, if the oPublicPattern - is null, create a private pattern and add!!!
-                    if (oPublicPattern != null && oPublicPattern.IsPrivate != true)
+                    //just to be safe, if the oStatementCtx - is null, create a private pattern and add!!!
+                    if (oStatementCtx != null && oStatementCtx.IsPrivate != true)
                     {
-                        this.AddPublicMachine(oMachine1);
+                        this.AddPublicMachine(oNamedRegexMachine);
                     }
                     else
                     {
-                        this.AddPrivateMachine(oMachine1);
+                        this.AddPrivateMachine(oNamedRegexMachine);
                     }
-                    return oMachine1;
+                    return oNamedRegexMachine;
                     
                 case (int)RuleConstants.RULE_SIMPLEASSIGNMENTPATTERN_STRINGLITERAL: // <Simple assignment pattern> - quoted string, quotes removed
-                    string str =  ((string)token.Tokens[0].ToString());
+                    string str =  token.Tokens[0].ToString();
                     return  str.Substring (1, str.Length-2);
 
                 case (int)RuleConstants.RULE_STATEMENT: // <Statement> ::= <PrivateStatement>
-                    ParseFlowContext oPrivatePattern = new ParseFlowContext(true, null );
-                    token.Tokens[0].UserObject = oPrivatePattern;
+                    ParseFlowContext oPrivateStatementCtx = new ParseFlowContext(true, null );
+                    token.Tokens[0].UserObject = oPrivateStatementCtx;
                     return this.CreateObjectFromNonterminal(token.Tokens[0] as NonterminalToken);
 
                 case (int)RuleConstants.RULE_STATEMENT2: // <Statement> ::= <PublicStatement>
