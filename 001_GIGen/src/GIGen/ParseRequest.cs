@@ -53,9 +53,9 @@ namespace GIGen
 
             if (File.Exists(xsltPath))
             {
-                StreamReader reader1 = new StreamReader(FilePath);
-                string gigenSource = reader1.ReadToEnd();
-                reader1.Close();
+                StreamReader sourceReader = new StreamReader(FilePath);
+                string gigenSource = sourceReader.ReadToEnd();
+                sourceReader.Close();
 
                 GIGenParser parser = new GIGenParser();
                 GIMachine machine = parser.ParseGIGenSource(gigenSource, MachineName);
@@ -68,15 +68,14 @@ namespace GIGen
 
                 XmlDocument machineXML = new XmlDocument();
                 machineXML.XmlResolver = null;
-                string xml = machine.ToXML();
-                machineXML.LoadXml(xml);
+                machineXML.LoadXml(machine.ToXML());
 
                 // Load the xslt file to perform the transformation.
                 XslCompiledTransform xsltTransform = new XslCompiledTransform();
                 xsltTransform.Load(xsltPath);
 
                 // Specify the output xml file path.
-                StreamWriter writer1 = new StreamWriter(OutputFilePath);
+                StreamWriter outputWriter = new StreamWriter(OutputFilePath);
 
                 // Set the parameters
                 XsltArgumentList paramList = new XsltArgumentList();
@@ -85,17 +84,17 @@ namespace GIGen
                 // Do the transformation
                 try
                 {
-                    xsltTransform.Transform(machineXML, paramList, writer1);
+                    xsltTransform.Transform(machineXML, paramList, outputWriter);
                 }
                 finally
                 {
-                    writer1.Close();
+                    outputWriter.Close();
                 }
 
                 // Output the generated code on the console
-                StreamReader reader2 = new StreamReader(OutputFilePath);
-                Console.WriteLine(reader2.ReadToEnd());
-                reader2.Close();
+                StreamReader outputReader = new StreamReader(OutputFilePath);
+                Console.WriteLine(outputReader.ReadToEnd());
+                outputReader.Close();
             }
             else
             {
