@@ -434,17 +434,17 @@ namespace GIVisualEditor
                     try
                     {
                         Node selectedState = propertyGrid.SelectedObject as Node;
-                        int selectedStateIndex = graph.Nodes.FindIndex(X => (object)X == selectedState);
+                        int selectedStateIndex = graph.Nodes.FindIndex(X => X == selectedState);
                         if (selectedStateIndex >= 0)
                         {
                             splitContainer1.Panel1.Controls.Remove(selectedState.View);
-                            List<Edge> edgesToRemove = graph.Edges.FindAll(E => (object)E.FromState == (object)selectedState || (object)E.ToState == (object)selectedState);
+                            List<Edge> edgesToRemove = graph.Edges.FindAll(E => E.FromState == selectedState || E.ToState == selectedState);
                             if(edgesToRemove!=null && edgesToRemove.Count>0)
                                 foreach (Edge edge in edgesToRemove)
                                 {
                                     splitContainer1.Panel1.Controls.Remove(edge.View);
                                 }
-                            graph.Edges.RemoveAll(E => (object)E.FromState == (object)selectedState || (object)E.ToState == (object)selectedState);
+                            graph.Edges.RemoveAll(E => E.FromState == selectedState || E.ToState == selectedState);
                             graph.Nodes.Remove(selectedState);
                             propertyGrid.SelectedObject = null;
                             splitContainer1.Focus();

@@ -214,8 +214,7 @@ namespace GIVisualEditor
         private Double GetPointSideIndicator(Point P1, Point P2, Int32 x, Int32 y)
         {
             Double slope = ((Double)P2.Y - (Double)P1.Y) / ((Double)P2.X - (Double)P1.X);
-            Double value = ((Double)y) - ((slope * (((Double)x) - P1.X)) + ((Double)P1.Y));
-            return value;
+            return y - (slope * (x - P1.X) + P1.Y);
         }
 
         private Int32 Min(Int32 x, Int32 y)
@@ -365,9 +364,9 @@ namespace GIVisualEditor
                 Point endPoint = this.GetCornerPosition(endPointCornerIndex);
 
                 Pen oPen = new Pen(this.ForeColor, 2);
-                AdjustableArrowCap s = new AdjustableArrowCap(5, 8,true);
+                AdjustableArrowCap oArrowCap = new AdjustableArrowCap(5, 8,true);
                 oPen.EndCap = LineCap.Round;
-                oPen.CustomStartCap = s;
+                oPen.CustomStartCap = oArrowCap;
                 e.Graphics.DrawLine(oPen, startPoint, endPoint);
 
                 // Mono paints the parent's background under a transparent control, over the edges behind it: draw them again
@@ -382,7 +381,7 @@ namespace GIVisualEditor
                     }
                 }
                 oPen.Dispose();
-                s.Dispose();
+                oArrowCap.Dispose();
             }
         }
         #endregion

@@ -49,8 +49,7 @@ namespace GIVisualEditor.Updater
                 if (Win32Helper.InternetGetConnectedState(out Desc, 0))
                 {
                     String updateScript = GetUpdateActionScript();
-                    Boolean status = TaskFactory.ExecuteUpgradeRequestResponse(updateScript);
-                    return status;
+                    return TaskFactory.ExecuteUpgradeRequestResponse(updateScript);
                 }
             }
             catch (Exception) { }
